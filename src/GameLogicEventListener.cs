@@ -1,0 +1,5 @@
+// 游戏逻辑事件侦听
+public class GameLogicEventListener : EventListenerCenter<GameLogicEventType.GameEventType, GameEventMessage>
+{
+
+}
