@@ -60,7 +60,7 @@ public class CommonUtilies
             return;
         }
 
-        SceneManager.LoadScene(name, LoadSceneMode.Single);
+        UnityEngine.SceneManagement.SceneManager.LoadScene(name, LoadSceneMode.Single);
     }
 
     public static void LoadSceneAdditive(string name)
@@ -70,7 +70,7 @@ public class CommonUtilies
             return;
         }
 
-        SceneManager.LoadScene(name, LoadSceneMode.Additive);
+        UnityEngine.SceneManagement.SceneManager.LoadScene(name, LoadSceneMode.Additive);
     }
 
     //字符串工具类

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 // 消息基类
+public class GameEventMessage { }
 public class GameUIEventMessage : GameEventMessage
 {
     

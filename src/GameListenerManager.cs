@@ -31,6 +31,8 @@ public class GameListenerManager
         TYPE_UILOGIC,
         TYPE_TOTAL
     }
+    // Music control id on the game-logic channel
+    public enum EventType { EVENT_GAMELOGIC_MUSIC_CONTROL = GameLogicEventType.GameEventType.EventType_PlayBGMusic }
     private GameLogicEventListener m_pGameLogicEventListener;
     private UILogicEventListener m_pUILogicEventListener;
 

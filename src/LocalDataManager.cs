@@ -71,6 +71,7 @@ public class LocalDataManager : Singleton<LocalDataManager>
         // become [{"0":1},{"1":3}]. FN_JsonTranslationData reads item i back by key i.ToString(),
         // so both sides must keep this shape.
         JsonData js = new JsonData();
+        js.SetJsonType(JsonType.Array);
         for (int i = 0; i < Data.ownedList.Count; i++)
         {
             JsonData obj = new JsonData();
@@ -81,6 +82,7 @@ public class LocalDataManager : Singleton<LocalDataManager>
 
 
         JsonData jsons = new JsonData();
+        jsons.SetJsonType(JsonType.Array);
         for (int j = 0; j < Data.ShopIdList.Count; j++)
         {
             JsonData obj2 = new JsonData();
