@@ -12,14 +12,15 @@ public static class Program
 	public static int Main()
 	{
 		Console.OutputEncoding = Encoding.UTF8;
+		string seed = Environment.GetEnvironmentVariable("GAME_SEED");
+		if (!string.IsNullOrEmpty(seed))
+			UnityEngine.Random.InitState(int.Parse(seed));
 		BuildScene();
-		// Start-up: GameStart's half-second music delay, then the config download.
+		// Start-up: GameStart's half-second music delay, then the config download, waited for
+		// without running frames so that a seeded run takes the same frames.
 		Engine.Run(1f);
-		for (int i = 0; i < 500 && WWW.AnyPending; i++)
-		{
+		for (int i = 0; i < 1000 && WWW.AnyPending; i++)
 			System.Threading.Thread.Sleep(10);
-			Engine.Step();
-		}
 		Engine.Step();
 		PrintScreen();
 		string line;
@@ -52,6 +53,24 @@ public static class Program
 	}
 
 	static void BuildScene()
+	{
+		GameObject manager = BuildManager();
+		GameObject start = new GameObject("GameStart");
+		start.SetActive(false);
+		GameStart gameStart = start.AddComponent<GameStart>();
+		gameStart.channeId = "default";
+		SceneManager scene = start.AddComponent<SceneManager>();
+		scene.CurManger = manager;
+		gameStart.manager = scene;
+		start.AddComponent<Store>();
+		start.SetActive(true);
+
+		new GameObject("ShowFPS").AddComponent<ShowFPS>();
+		new GameObject("Gesture").AddComponent<Gesture>();
+	}
+
+	// The camera and the prefabs; returns the Manager prefab that a start instantiates.
+	public static GameObject BuildManager()
 	{
 		GameObject cam = new GameObject("Main Camera");
 		cam.tag = "MainCamera";
@@ -105,19 +124,7 @@ public static class Program
 		pools.TrailMaskPool.m_prefab = trailMask;
 		manager.AddComponent<NameManager>();
 		manager.AddComponent<LevelManager>();
-
-		GameObject start = new GameObject("GameStart");
-		start.SetActive(false);
-		GameStart gameStart = start.AddComponent<GameStart>();
-		gameStart.channeId = "default";
-		SceneManager scene = start.AddComponent<SceneManager>();
-		scene.CurManger = manager;
-		gameStart.manager = scene;
-		start.AddComponent<Store>();
-		start.SetActive(true);
-
-		new GameObject("ShowFPS").AddComponent<ShowFPS>();
-		new GameObject("Gesture").AddComponent<Gesture>();
+		return manager;
 	}
 
 	static bool Command(string line)
@@ -222,8 +229,10 @@ public static class Program
 			sb.Append("label: ").Append(label).Append('\n');
 		if (ZoneManager.instance != null)
 			foreach (Player p in ZoneManager.instance.Players)
-				sb.AppendFormat(CultureInfo.InvariantCulture, "player {0} {1} {2:0.00}% {3}\n", p.OwnerID, p.PlayerName,
-					p.ZonePercent, p != null && p.PlayerZone != null ? "alive" : "dead");
+				sb.AppendFormat(CultureInfo.InvariantCulture, "player {0} {1} {2:0.00}% {3} at {4:0.0} {5:0.0}\n", p.OwnerID, p.PlayerName,
+					p.ZonePercent, p.gameObject.activeSelf ? "alive" : "dead", p.transform.position.x, p.transform.position.y);
+		if (Camera.main != null)
+			sb.AppendFormat(CultureInfo.InvariantCulture, "camera at {0:0.0} {1:0.0}\n", Camera.main.transform.position.x, Camera.main.transform.position.y);
 		sb.Append("== end ==");
 		Console.WriteLine(sb.ToString());
 	}

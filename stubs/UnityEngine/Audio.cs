@@ -37,7 +37,7 @@ namespace UnityEngine
 			if (m_Clip == null) return;
 			m_Playing = true;
 			m_Started = Time.s_Time;
-			Debug.Log("Audio: play " + m_Clip.name + " volume " + m_Volume.ToString("0.##", CultureInfo.InvariantCulture) + (m_Mute ? " muted" : ""));
+			Debug.Log("Audio: play " + m_Clip.name + " volume " + m_Volume.ToString("0.##", CultureInfo.InvariantCulture) + (m_Mute ? " muted" : "") + (m_Loop ? " loop" : ""));
 		}
 
 		public void Stop() { m_Playing = false; }
