@@ -15,6 +15,7 @@ public static class TestWorld
 	static TestWorld()
 	{
 		Directory.CreateDirectory(DataPath);
+		AppDomain.CurrentDomain.ProcessExit += (s, e) => Directory.Delete(DataPath, true);
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
 	}
 
