@@ -51,6 +51,7 @@ public class GameLoginWindow : UIWindowBase
         
         btn_Music.onClick.Add(FN_MusicHandle);
         btn_gameStart.onClick.Add(FN_btn_gameStartCallBcak);
+        GetWindowChild("btn_skin").onClick.Add(FN_btn_skinCallBcak);
         btn_gameStart.enabled = true;
         // The default Suuid value shows a prompt placeholder instead of a stored name.
         if (LocalDataManager.instance.LocalDataGet.Suuid == "游客")

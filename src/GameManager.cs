@@ -61,6 +61,22 @@ public class GameManager : MonoBehaviour
 	{
 		UpdateBestScoreForLevel();
 		_isStarted = true;
+		GameListenerManager.instance.AddEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, GameLogicListenerID.UILOGIC_GAME_CANCLEADS_ON, FN_CancleAds);
+	}
+
+	void OnDestroy()
+	{
+		GameListenerManager.instance.RemoveEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, GameLogicListenerID.UILOGIC_GAME_CANCLEADS_ON, FN_CancleAds);
+	}
+
+	/// <summary>
+	/// The extra life declined: a player 1 still waiting for Respawn ends its round.
+	/// </summary>
+	void FN_CancleAds(GameEventMessage msg)
+	{
+		Player player = ZoneManager.instance.GetPlayerByID(1);
+		if (player != null)
+			player.KillPlayer(true);
 	}
 
 	/// <summary>

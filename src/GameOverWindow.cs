@@ -112,6 +112,7 @@ public class GameOverWindow : UIWindowBase
         UIManager.instance.CreateWindow(WindowInfo.WindowType.Type_GameLoginWindow);
         UIManager.instance.ShowWindow(WindowInfo.WindowType.Type_GameLoginWindow);
         FN_ClearCurData();
+        GameListenerManager.instance.DispatchEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, GameLogicListenerID.UILOGIC_GAME_CANCLEADS_ON, null);
         PlayUIClickMusic();
     }
     /// <summary>

@@ -20,9 +20,11 @@ public class GameTests
 	// With the config server: the ads switch is off, the first death ends the round.
 	static readonly Lazy<string[]> Played = new Lazy<string[]>(() =>
 		Blocks(HostRun.Run(Round + "click n5\nclick btn_start\nwait 2", RoundData, true)));
-	// Without it the switch stays on: the same round, whose first death only spends the extra life.
+	// Without it the switch stays on: the same round, whose first death only spends the extra life;
+	// restart (28) declines it, and a new start (30, 31) has one player 1, whose trail a rival crosses (35).
 	static readonly Lazy<string[]> AdsOn = new Lazy<string[]>(() =>
-		Blocks(HostRun.Run(Round + "drag n31/n1 0 -100", AdsData)));
+		Blocks(HostRun.Run(Round + "drag n31/n1 0 -100\nclick n5\nwait 1\nclick btn_start\nwait 2\n" +
+			"drag n31/n1 0 -100\nwait 1\ndrag n31/n1 100 0\nwait 4", AdsData)));
 
 	static string[] Blocks(string output) { return output.Split("\n> "); }
 
@@ -178,10 +180,17 @@ public class GameTests
 
 		b = AdsOn.Value;
 		Assert.Contains("[ui://GameOverPanel/Main]", b[25]);
-		Assert.DoesNotContain("OnGameOver", string.Join("", b));
+		Assert.DoesNotContain("OnGameOver", string.Join("", b.Take(28)));
 		Assert.Equal("dead", P(b[26], 1).Groups[3].Value);
 		Assert.Contains("not on screen: n31/n1", b[27]);
 		Assert.Matches("\"MaxMileage\":5\\.8[34]", Saved(AdsData));
+		// Leaving by n5 declines the extra life: the waiting player 1 ends, and only the new one is left.
+		Assert.Contains("GameManager,OnGameOver,progress = 5.84%", b[28]);
+		Assert.False(P(b[28], 1).Success);
+		Assert.Single(Regex.Matches(b[31], "player 1 "));
+		Assert.Contains("[ui://GameOverPanel/Main]", b[35]);
+		Assert.Equal("dead", P(b[35], 1).Groups[3].Value);
+		Assert.DoesNotContain("Exception", string.Join("", b.Skip(28)));
 	}
 
 	[Fact]

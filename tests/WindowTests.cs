@@ -1,4 +1,5 @@
-// Jobs 12-14: the shop, settings and begin windows, opened the callers' way through UIManager.
+// Jobs 12-14: the shop from the start (its paid answer in process), the settings and begin windows
+// opened the callers' way through UIManager.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,14 +42,53 @@ public class WindowTests
 	}
 
 	// The red and black cells of a stat bar, as the screen shows them.
-	static string Bar(string list)
+	static string Bar(string screen, string list)
 	{
 		string prefix = "com_tooltip/" + list + "/";
-		return string.Concat(GRoot.inst.Dump().Split('\n').Where(l => l.StartsWith(prefix)).Select(l => l.Substring(prefix.Length).StartsWith("img_red") ? "R" : "B"));
+		return string.Concat(screen.Split('\n').Where(l => l.StartsWith(prefix)).Select(l => l.Substring(prefix.Length).StartsWith("img_red") ? "R" : "B"));
 	}
 
+	// From the start, as a player opens it: the login window's btn_skin.
 	[Fact]
-	public void Job12_Shop_BrowsesBuysAndReturns()
+	public void Job12_Shop_OpensFromLoginBrowsesAndReturns()
+	{
+		string[] b = HostRun.Run("click btn_skin\nclick btn_left\nclick btn_right\nclick btn_right\nclick btn_buy\n" +
+			"click btn_return\nwait 0.4\nclick btn_start\nwait 1").Split("\n> ");
+		Assert.Contains("btn_skin button", b[0]);
+		Assert.Contains("[ui://GameShopPanel/Main]", b[1]);
+		Assert.DoesNotContain("GameLoginPanel", b[1]);
+		Assert.Contains("com_tooltip/tfd_name text \"Classic\"", b[1]);
+		Assert.Contains("tfd_cost text \"Free\"", b[1]);
+		Assert.Contains("btn_buy/n5 text \"Activated\"", b[1]);
+		Assert.Equal("RRBBB", Bar(b[1], "list_speed"));
+		Assert.Equal("RRBBB", Bar(b[1], "list_hp"));
+		Assert.Contains("img_Graph graph native=hero_1(Clone)", b[1]);
+
+		Assert.Contains("com_tooltip/tfd_name text \"King\"", b[2]);
+		Assert.Contains("tfd_cost text \"Unlock :2000\"", b[2]);
+		Assert.Contains("btn_buy/n4 text \"5$\"", b[2]);
+		Assert.Equal("RRRRR", Bar(b[2], "list_speed"));
+		Assert.Contains("native=hero_5(Clone)", b[2]);
+		Assert.Contains("com_tooltip/tfd_name text \"Classic\"", b[3]);
+		Assert.Contains("com_tooltip/tfd_name text \"Rocket\"", b[4]);
+		Assert.Contains("tfd_cost text \"Unlock : Watch Ads five times\"", b[4]);
+		Assert.Equal("RRRRB", Bar(b[4], "list_speed"));
+		Assert.Equal("RBBBB", Bar(b[4], "list_hp"));
+
+		// Unpaid: the shop stays as it was.
+		Assert.Contains("Store: buy 2 answered unpaid", b[5]);
+		Assert.Equal(b[4].Substring(b[4].IndexOf("== screen")), b[5].Substring(b[5].IndexOf("== screen")));
+
+		Assert.Contains("[ui://GameShopPanel/Main]", b[6]);
+		Assert.Contains("[ui://GameLoginPanel/Main]", b[7]);
+		Assert.DoesNotContain("GameShopPanel", b[7]);
+		Assert.Contains("[ui://GameMainPanel/Main]", b[9]);
+		Assert.Contains("player 1 ", b[9]);
+	}
+
+	// The paid answer, which only a test may set.
+	[Fact]
+	public void Job12_Shop_PaidAnswerOwnsThenOwnedHeroBecomesActive()
 	{
 		LocalData was = Keep();
 		try
@@ -56,32 +96,9 @@ public class WindowTests
 			Profile.CurId = 1;
 			Profile.ownedList = new List<int> { 1 };
 			Store store = new GameObject("Store").AddComponent<Store>();
-			Open(WindowInfo.WindowType.Type_GameShopWindow);
-			Assert.Equal("Classic", Text("com_tooltip/tfd_name"));
-			Assert.Equal("Free", Text("tfd_cost"));
-			Assert.Equal("Activated", Text("btn_buy/n5"));
-			Assert.Equal("RRBBB", Bar("list_speed"));
-			Assert.Equal("RRBBB", Bar("list_hp"));
-			Assert.Contains("img_Graph graph native=hero_1(Clone)", GRoot.inst.Dump());
-
-			Click("btn_left");
-			Assert.Equal("King", Text("com_tooltip/tfd_name"));
-			Assert.Equal("Unlock :2000", Text("tfd_cost"));
-			Assert.Equal("5$", Text("btn_buy/n4"));
-			Assert.Equal("RRRRR", Bar("list_speed"));
-			Assert.Contains("native=hero_5(Clone)", GRoot.inst.Dump());
-			Click("btn_right");
-			Click("btn_right");
-			Assert.Equal("Rocket", Text("com_tooltip/tfd_name"));
-			Assert.Equal("Unlock : Watch Ads five times", Text("tfd_cost"));
-			Assert.Equal("RRRRB", Bar("list_speed"));
-			Assert.Equal("RBBBB", Bar("list_hp"));
-
-			// Unpaid: nothing changes; paid: owned, active and saved.
-			Click("btn_buy");
-			Assert.Equal(1, Profile.CurId);
-			Assert.Equal(new[] { 1 }, Profile.ownedList);
 			store.AnswerPaid = true;
+			Open(WindowInfo.WindowType.Type_GameShopWindow);
+			Click("btn_right");
 			Click("btn_buy");
 			Assert.Equal(2, Profile.CurId);
 			Assert.Equal(new[] { 1, 2 }, Profile.ownedList);
@@ -95,17 +112,10 @@ public class WindowTests
 			Click("btn_buy");
 			Assert.Equal(1, Profile.CurId);
 			Assert.Equal(new[] { 1, 2 }, Profile.ownedList);
-
-			Click("btn_return");
-			Engine.Step();
-			Assert.True(UIManager.instance.WindowIsShow(WindowInfo.WindowType.Type_GameShopWindow));
-			Engine.Run(0.4f);
-			Assert.False(UIManager.instance.HadWindow(WindowInfo.WindowType.Type_GameShopWindow));
-			Assert.True(UIManager.instance.WindowIsShow(WindowInfo.WindowType.Type_GameLoginWindow));
 		}
 		finally
 		{
-			Restore(was, WindowInfo.WindowType.Type_GameShopWindow, WindowInfo.WindowType.Type_GameLoginWindow);
+			Restore(was, WindowInfo.WindowType.Type_GameShopWindow);
 		}
 	}
 
