@@ -26,7 +26,7 @@ public class GameTests
 		Blocks(HostRun.Run(Round + "drag n31/n1 0 -100\nclick n5\nwait 1\nclick btn_start\nwait 2\n" +
 			"drag n31/n1 0 -100\nwait 1\ndrag n31/n1 100 0\nwait 4", AdsData)));
 
-	static string[] Blocks(string output) { return output.Split("\n> "); }
+	public static string[] Blocks(string output) { return output.Split("\n> "); }
 
 	static Match P(string block, int id)
 	{

@@ -52,8 +52,8 @@ public class WindowTests
 	[Fact]
 	public void Job12_Shop_OpensFromLoginBrowsesAndReturns()
 	{
-		string[] b = HostRun.Run("click btn_skin\nclick btn_left\nclick btn_right\nclick btn_right\nclick btn_buy\n" +
-			"click btn_return\nwait 0.4\nclick btn_start\nwait 1").Split("\n> ");
+		string[] b = GameTests.Blocks(HostRun.Run("click btn_skin\nclick btn_left\nclick btn_right\nclick btn_right\nclick btn_buy\n" +
+			"click btn_return\nwait 0.4\nclick btn_start\nwait 1"));
 		Assert.Contains("btn_skin button", b[0]);
 		Assert.Contains("[ui://GameShopPanel/Main]", b[1]);
 		Assert.DoesNotContain("GameLoginPanel", b[1]);
