@@ -433,18 +433,17 @@ public class CommonUtilies
 
 
         //返回系统长日期，不带时间例如2011/07/24  返回系统 短日期 1749/07/24  
-        string timeC = (dtResult.ToShortDateString()).ToString();
+        string timeC = dtResult.ToString("d", System.Globalization.CultureInfo.InvariantCulture);
 
 
         //返回系统长时间带时分秒  返回 11:50:48  回系统 短时间不带 秒 11:50  
-        string timeD = (dtResult.ToLongTimeString()).ToString();
-        // The indexes into date and time assume a month/day/year short date separated by "/"; any
-        // other culture format throws IndexOutOfRange.
+        string timeD = dtResult.ToString("T", System.Globalization.CultureInfo.InvariantCulture);
+        // Both are read in the invariant culture, whatever the device's: date MM/dd/yyyy and a
+        // 24-hour time HH:mm:ss, which the indexes below expect.
         string[] date = timeC.Split('/');
         string[] time = timeD.Split(':');
         string[] realtime = timeD.Split(' ');
-        // The second-to-last character is only "P" when the culture's long time string ends in
-        // "PM"; in that case 12 is added to the hour for a 24-hour display.
+        // The invariant time has no AM/PM suffix, so the hour is already in 24-hour form here.
         string lastTime = timeD.Substring(timeD.Length - 2, 1);
         if (lastTime == "P")
         {

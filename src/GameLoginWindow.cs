@@ -88,13 +88,17 @@ public class GameLoginWindow : UIWindowBase
 
     private void onFocusIn()
     {
-        // Clears the field on focus. onFocusOut saves whatever text remains, so leaving the field
-        // empty stores empty text as Suuid.
+        // Clears the field on focus. onFocusOut saves the text typed; an empty field keeps the
+        // stored Suuid.
         tfd_showPlayName.text = null;
     }
 
     private void onFocusOut()
     {
+        if (string.IsNullOrEmpty(tfd_showPlayName.text))
+        {
+            return;
+        }
         LocalDataManager.instance.LocalDataGet.Suuid = tfd_showPlayName.text;
         LocalDataManager.instance.FN_AgainSaveData();
     }

@@ -44,6 +44,7 @@ public class GameOverWindow : UIWindowBase
         base.OnInit();
         btn_rest = GetWindowChild("n5").asButton;
         loader = GetWindowChild("n6").asGraph;
+        controller = GetMainView().GetController("Switch");
         btn_rest.onClick.Add(FN_btn_reopenCallBack);
         // The kill and progress values are read once, when the window is built; later changes to
         // the stored values do not update these labels.

@@ -301,6 +301,7 @@ public class GameShopWindow : UIWindowBase
         if (LocalDataManager.instance.LocalDataGet.ownedList.Contains(CurId))
         {
             LocalDataManager.instance.LocalDataGet.CurId = CurId;
+            FN_ShowBuyBtn();
         }
         else
         {

@@ -50,11 +50,13 @@ public class GameStart : MonoBehaviour {
 	IEnumerator DownloadConfigDone(){
 		WWW www=new WWW("http://config.example/wc2.json");
 		yield return www;
-		if (www.isDone) {
+		if (www.isDone && string.IsNullOrEmpty(www.error)) {
 			LitJson.JsonData data = LitJson.JsonMapper.ToObject(www.text);
 			// Keyed by the upper-cased channel id, e.g. "abc" reads key "ABC".
 			AdsSwitch = data[channeId.ToUpper()].ValueAsBoolean();
 			CommonDefine.AdsState = AdsSwitch;
+		} else {
+			Debug.Log (www.error);
 		}
 
 	}

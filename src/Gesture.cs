@@ -69,7 +69,7 @@ public class Gesture : MonoBehaviour {
 			}
 		}
 	}
-	void FixedUpdate () {
+	void Update () {
 		FingerTouch ();
 	}
 }

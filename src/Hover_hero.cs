@@ -79,6 +79,8 @@ public class Hover_heroConfigTable
 		{
 			string[] row = reader.GetRow(r);
 			Hover_heroConfig configitem = ConfigProcess (row) as Hover_heroConfig;
+			if (configitem == null)
+				continue;
 			// Dictionary.Add throws on a duplicate id, so ids must be unique across the file.
 			configs.Add (configitem.id, configitem);
 		}	

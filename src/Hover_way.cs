@@ -63,6 +63,8 @@ public class Hover_wayConfigTable
 		{
 			string[] row = reader.GetRow(r);
 			Hover_wayConfig configitem = ConfigProcess (row) as Hover_wayConfig;
+			if (configitem == null)
+				continue;
 			// A duplicate id throws here and stops the load.
 			configs.Add (configitem.id, configitem);
 		}	

@@ -65,8 +65,7 @@ public class JoystickModule : EventDispatcher
             float stageY = pt.y;
             _lastStageX = stageX;
             _lastStageY = stageY;
-            // These stage handlers are added on every touch start and are not removed when the
-            // touch ends.
+            // These stage handlers are added on every touch start and removed when the touch ends.
             Stage.inst.onTouchMove.Add(OnTouchMove);
             Stage.inst.onTouchEnd.Add(OnTouchUp);
         }
@@ -80,6 +79,9 @@ public class JoystickModule : EventDispatcher
         {
             
             touchId = -1;
+            Stage.inst.onTouchMove.Remove(OnTouchMove);
+            Stage.inst.onTouchEnd.Remove(OnTouchUp);
+            onEnd.Call();
 
            
         }
@@ -102,6 +104,7 @@ public class JoystickModule : EventDispatcher
             if (Vector3.Distance(new Vector2(_lastStageX, _lastStageY), pt) > 20 && !IsOver)
             {
                 FN_Gesture(new Vector2(_lastStageX, _lastStageY), pt);
+                onMove.Call(Mathf.Atan2(msg.value.y, msg.value.x) * Mathf.Rad2Deg);
                 _lastStageX = stageX;
                 _lastStageY = stageY;
             }

@@ -9,7 +9,7 @@ public class ShowCurFps : MonoBehaviour {
 	float time = 0f;
 
 	public Text text;
-	void FixedUpdate () {
+	void Update () {
 		// Example: 30 frames counted over 1.02 s shows "FPS: 29.41".
 		if(time>=1f){
 			text.text = "FPS: "+(frames/time).ToString("f2");

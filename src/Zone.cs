@@ -539,7 +539,7 @@ public class Zone : MonoBehaviour
 			_shortCase = 3;
 		}
 
-		zoneKeep.Clear ();
+		zoneKeep = new List<Vector2> ();
 		zoneKeep.AddRange (_points.ToArray ());
 		if (nbPoints < zonePoints.Count / 2f) {
 			//zoneKeedBasic
@@ -700,6 +700,7 @@ public class Zone : MonoBehaviour
 			propBlock.SetColor("_ColorConstant", Color);
 			CreatedMesh.GetComponent<Renderer> ().SetPropertyBlock (propBlock);
 			// Invoke finds the method by name, so renaming EndCreatedAnim stops this call.
+			CancelInvoke ("EndCreatedAnim");
 			Invoke ("EndCreatedAnim", 0.5f);
 		}
 	}

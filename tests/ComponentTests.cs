@@ -109,8 +109,9 @@ public class ComponentTests : IDisposable
 	}
 
 	[Fact]
-	public void Job21_JoystickMain_EscapeQuits()
+	public void Job21_JoystickMain_ShowsMoveAndEscapeQuits()
 	{
+		TestWorld.InitUi();
 		bool loaded = UIPackage.GetByName("Joystick") != null;
 		GameObject go = new GameObject("joystick");
 		UIPanel panel = go.AddComponent<UIPanel>();
@@ -122,6 +123,12 @@ public class ComponentTests : IDisposable
 		try
 		{
 			Engine.Step();
+			// An upward drag on n1 shows its angle in n9.
+			GComponent view = panel.ui;
+			view.GetChild("n1").onTouchBegin.Call(new InputEvent { x = 100, y = 100 });
+			Stage.inst.onTouchMove.Call(new InputEvent { x = 100, y = 40 });
+			Assert.Equal("90", view.GetChild("n9").text);
+			Stage.inst.onTouchEnd.Call(new InputEvent { x = 100, y = 40 });
 			Stage.inst.onKeyDown.Call(new InputEvent { keyCode = KeyCode.Space });
 			Assert.False(Engine.QuitRequested);
 			Stage.inst.onKeyDown.Call(new InputEvent { keyCode = KeyCode.Escape });

@@ -54,6 +54,12 @@ public class UtilityTests
 			Assert.Equal(local.ToString("yyyy-MM-dd"), CommonUtilies.getTime("979560000000", 1));
 			Assert.Equal(local.ToString(" MM-dd  HH:mm"), CommonUtilies.getTime("979560000000", 0));
 			Assert.Null(CommonUtilies.getTime("979560000000", 2));
+			// The same under a culture whose short date is year-month-day.
+			string day = CommonUtilies.getTime("979560000000", 1), minute = CommonUtilies.getTime("979560000000", 0);
+			CultureInfo dashed = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+			dashed.DateTimeFormat.ShortDatePattern = "yyyy-MM-dd";
+			CultureInfo.CurrentCulture = dashed;
+			Assert.Equal((day, minute), (CommonUtilies.getTime("979560000000", 1), CommonUtilies.getTime("979560000000", 0)));
 		}
 		finally
 		{

@@ -119,6 +119,24 @@ public class WindowTests
 		}
 	}
 
+	// The share-end reply, while the game over window is open, returns it to its first page.
+	[Fact]
+	public void Job09_GameOver_ShareEndShowsFirstPage()
+	{
+		LocalData was = Keep();
+		try
+		{
+			Controller page = Open(WindowInfo.WindowType.Type_GameOverWindow).GetMainView().GetController("Switch");
+			page.selectedIndex = 1;
+			GameListenerManager.instance.DispatchEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, GameLogicListenerID.UILOGIC_SHARE_SUCCEED, null);
+			Assert.Equal(0, page.selectedIndex);
+		}
+		finally
+		{
+			Restore(was, WindowInfo.WindowType.Type_GameOverWindow);
+		}
+	}
+
 	[Fact]
 	public void Job13_Settings_TogglesMusicAndSavesOnClose()
 	{

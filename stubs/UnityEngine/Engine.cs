@@ -26,7 +26,14 @@ namespace UnityEngine
 			MonoBehaviour[] list = s_Behaviours.ToArray();
 			foreach (MonoBehaviour b in list)
 				if (!b.m_Started && b.m_Awoken && b.isActiveAndEnabled) { b.m_Started = true; Send(b, "Start"); }
-			Broadcast(list, "FixedUpdate");
+			// FixedUpdate runs once per fixed step of game time (none, one or several a frame), deltaTime the step.
+			float frameDelta = Time.deltaTime;
+			for (Time.s_FixedLeft += frameDelta; Time.s_FixedLeft >= Time.fixedDeltaTime - 1e-6f; Time.s_FixedLeft -= Time.fixedDeltaTime)
+			{
+				Time.deltaTime = Time.fixedDeltaTime;
+				Broadcast(list, "FixedUpdate");
+			}
+			Time.deltaTime = frameDelta;
 			Broadcast(list, "Update");
 			foreach (Coroutine co in s_Coroutines.ToArray())
 			{
@@ -128,6 +135,11 @@ namespace UnityEngine
 			else s_Invokes.Add(new Pending { Owner = b, Method = name, Due = Time.s_Time + delay });
 		}
 
+		internal static void CancelInvoke(MonoBehaviour b, string name)
+		{
+			s_Invokes.RemoveAll(p => p.Owner == b && p.Method == name);
+		}
+
 		static List<Pending> Due(List<Pending> list)
 		{
 			var due = list.FindAll(p => p.Due <= Time.s_Time + 1e-6);
@@ -209,8 +221,10 @@ namespace UnityEngine
 	public static class Time
 	{
 		internal static double s_Time, s_Unscaled;
+		internal static float s_FixedLeft;
 		public static float time { get { return (float)s_Time; } }
-		public static float deltaTime { get; private set; }
+		public static float deltaTime { get; internal set; }
+		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float unscaledDeltaTime { get; private set; }
 		public static float unscaledTime { get { return (float)s_Unscaled; } }
 		public static float realtimeSinceStartup { get { return (float)s_Unscaled; } }
@@ -229,6 +243,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			s_Time = s_Unscaled = 0;
+			s_FixedLeft = 0;
 			deltaTime = unscaledDeltaTime = 0f;
 			timeScale = 1f;
 			frameCount = 0;
