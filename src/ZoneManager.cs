@@ -73,7 +73,7 @@ public class ZoneManager : MonoBehaviour {
 		zone.Radius = zoneRadius;
 		zone.Offset = pos;
 		zone.IsPlayer = !isIA;
-		zone.Color = new Color(Random.value, Random.value, Random.value, Random.value);
+		zone.Color = new Color(Random.value, Random.value, Random.value);
 
 		// Instantiate the actual player.
 		Player player = Instantiate(playerPrefab);

@@ -10,7 +10,7 @@ using Xunit;
 
 public class GameTests
 {
-	// Seed 1: a claim (block 10), a kill (14), a second claim (23), a U-turn onto the own trail (25),
+	// Seed 313: a kill (block 6), a claim (10), a second claim (23), a U-turn onto the own trail (25),
 	// restart (27) and a new start (28, 29). Block i is the screen after command i.
 	const string Round = "click btn_start\nwait 1.5\ndrag n31/n1 0 -100\nwait 0.6\ndrag n31/n1 -100 0\nwait 0.8\n" +
 		"drag n31/n1 0 100\nwait 0.8\ndrag n31/n1 100 0\nwait 1\ndrag n31/n1 -100 -25\nwait 1\ndrag n31/n1 -50 -90\n" +
@@ -19,12 +19,12 @@ public class GameTests
 	static readonly string RoundData = HostRun.NewDataPath(), AdsData = HostRun.NewDataPath();
 	// With the config server: the ads switch is off, the first death ends the round.
 	static readonly Lazy<string[]> Played = new Lazy<string[]>(() =>
-		Blocks(HostRun.Run(Round + "click n5\nclick btn_start\nwait 2", RoundData, true)));
+		Blocks(HostRun.Run(Round + "click n5\nclick btn_start\nwait 2", RoundData, true, 313)));
 	// Without it the switch stays on: the same round, whose first death only spends the extra life;
 	// restart (28) declines it, and a new start (30, 31) has one player 1, whose trail a rival crosses (35).
 	static readonly Lazy<string[]> AdsOn = new Lazy<string[]>(() =>
 		Blocks(HostRun.Run(Round + "drag n31/n1 0 -100\nclick n5\nwait 1\nclick btn_start\nwait 2\n" +
-			"drag n31/n1 0 -100\nwait 1\ndrag n31/n1 100 0\nwait 4", AdsData)));
+			"drag n31/n1 0 -100\nwait 1\ndrag n31/n1 100 0\nwait 4", AdsData, seed: 313)));
 
 	public static string[] Blocks(string output) { return output.Split("\n> "); }
 
@@ -103,13 +103,13 @@ public class GameTests
 		Assert.Equal("0.56", me.Groups[2].Value);
 		Assert.Contains("camera at " + me.Groups[4].Value + " " + me.Groups[5].Value, b[5]);
 		// The second start reuses the Manager: its computer players and their ids go on.
-		Assert.Matches(@"player (2[3-9]|[3-9]\d) ", Played.Value[29]);
+		Assert.Matches(@"player [1-9]\d ", Played.Value[29]);
 	}
 
 	[Fact]
 	public void Job05_ComputerPlayers_FillTheRoundRoamAndClaim()
 	{
-		string[] b = Blocks(HostRun.Run("click btn_start\nwait 0.2\nwait 6"));
+		string[] b = Blocks(HostRun.Run("click btn_start\nwait 0.2\nwait 6", seed: 2));
 		int[] first = Regex.Matches(b[2], @"player (\d+) ").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
 		Assert.Equal(new[] { 2, 3, 4, 5, 6 }, first);
 		var ia = Regex.Matches(b[3], @"player (\d+) \S+ ([\d.]+)% alive at (\S+ \S+)").Where(m => m.Groups[1].Value != "1").ToArray();
@@ -142,26 +142,26 @@ public class GameTests
 		Assert.Contains("n26/n19 text \"   游客 3.50%\"", b[10]);
 		Assert.Contains("n25 text \"最高记录5.84%\"", b[29]);
 
-		// Seed 3: computer player 4 comes home across the zone of 5, which is cut.
-		b = Blocks(HostRun.Run("click btn_start\nwait 0.5\nwait 0.5", seed: 3));
-		Assert.Equal("0.56", P(b[2], 5).Groups[2].Value);
-		Assert.Equal("0.44", P(b[3], 5).Groups[2].Value);
-		Assert.True(F(P(b[3], 4), 2) > F(P(b[2], 4), 2));
-		// Seed 13: the new zone of computer player 30 encloses the zone of 37, whose owner dies.
-		b = Blocks(HostRun.Run("click btn_start\nwait 35.6\nwait 0.2", seed: 13));
-		Assert.True(P(b[2], 37).Success);
-		Assert.False(P(b[3], 37).Success);
-		Assert.True(F(P(b[3], 30), 2) > F(P(b[2], 30), 2) + 3);
+		// Seed 22: computer player 5 comes home across the zone of 4, which is cut.
+		b = Blocks(HostRun.Run("click btn_start\nwait 2.8\nwait 0.2", seed: 22));
+		Assert.Equal("0.56", P(b[2], 4).Groups[2].Value);
+		Assert.Equal("0.47", P(b[3], 4).Groups[2].Value);
+		Assert.True(F(P(b[3], 5), 2) > F(P(b[2], 5), 2));
+		// Seed 117: the new zone of computer player 8 encloses the zone of 15, whose owner dies.
+		b = Blocks(HostRun.Run("click btn_start\nwait 17.2\nwait 0.2", seed: 117));
+		Assert.True(P(b[2], 15).Success);
+		Assert.False(P(b[3], 15).Success);
+		Assert.True(F(P(b[3], 8), 2) > F(P(b[2], 8), 2) + 3);
 	}
 
 	[Fact]
 	public void Job08_Kills_CrossingTrailsBurnsTheirOwner()
 	{
 		string[] b = Played.Value;
-		Assert.True(P(b[13], 8).Success);
-		Assert.False(P(b[14], 8).Success);
-		Assert.Contains("Audio: play kill1", b[14]);
-		Assert.Contains("n24/n1 text \"×1\"", b[14]);
+		Assert.True(P(b[5], 6).Success);
+		Assert.False(P(b[6], 6).Success);
+		Assert.Contains("Audio: play kill1", b[6]);
+		Assert.Contains("n24/n1 text \"×1\"", b[6]);
 		// The U-turn at the border runs over the player's own trail.
 		Assert.Contains("Vibrate: Strong", b[25]);
 		Assert.Contains("[ui://GameOverPanel/Main]", b[25]);
