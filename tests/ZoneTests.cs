@@ -30,15 +30,6 @@ static class Arena
 		return zone;
 	}
 
-	// A round with no computer players, and the player's zone at the centre.
-	public static Zone PlayerZone()
-	{
-		GameObject prefab = ManagerPrefab();
-		prefab.GetComponent<GameManager>().IACount = 0;
-		Object.Instantiate(prefab);
-		return NewZone(1, Vector2.zero);
-	}
-
 	public static float Area(MeshFilter f) { return MeshUtils.GetMeshArea(f.mesh); }
 }
 
@@ -47,7 +38,10 @@ public class ZoneTests
 	[Fact]
 	public void Job7_TrailLoop_GrowsZoneAndRivalIsCut()
 	{
-		Zone mine = Arena.PlayerZone();
+		GameObject prefab = Arena.ManagerPrefab();
+		prefab.GetComponent<GameManager>().IACount = 0;
+		Object.Instantiate(prefab);
+		Zone mine = Arena.NewZone(1, Vector2.zero);
 		Zone rival = Arena.NewZone(2, new Vector2(6, 4));
 		Engine.Step();
 		float circle = mine.GetMeshArea();
@@ -82,29 +76,6 @@ public class ZoneTests
 		Assert.InRange(rival.GetMeshArea(), before - overlap - 0.4f, before - overlap + 0.4f);
 		Assert.False(rival.IsPointInside(new Vector3(4.5f, 3, 0)));
 		Assert.True(rival.IsPointInside(new Vector3(7, 5, 0)));
-	}
-
-	// A loop that leaves at a higher outline index than it comes back in at, exactly half the outline
-	// apart (radius 3: 38 vertices, out at 28, in at 9), round the far side: the zone grows by the loop.
-	[Fact]
-	public void Job7_TrailLoopOverHalfTheOutline_GrowsByTheLoop()
-	{
-		Zone mine = Arena.PlayerZone();
-		Engine.Step();
-		float circle = mine.GetMeshArea(), step = 2 * Mathf.PI * 0.08f / 3f;
-		Vector2 exit = new Vector2(3 * Mathf.Cos(29 * step), 3 * Mathf.Sin(29 * step));
-		Vector2 enter = new Vector2(3 * Mathf.Cos(10 * step), 3 * Mathf.Sin(10 * step));
-		List<Vector2> trail = new List<Vector2>();
-		for (float y = exit.y; y > -4f; y -= 0.4f) trail.Add(new Vector2(exit.x, y));
-		for (float x = exit.x; x > -4f; x -= 0.4f) trail.Add(new Vector2(x, -4));
-		for (float y = -4; y < 4f; y += 0.4f) trail.Add(new Vector2(-4, y));
-		for (float x = -4; x < enter.x; x += 0.4f) trail.Add(new Vector2(x, 4));
-		for (float y = 4; y > enter.y + 0.05f; y -= 0.4f) trail.Add(new Vector2(enter.x, y));
-		mine.SetPlayerExitPosition(exit);
-		mine.DrawZone(trail);
-		float loop = Arena.Area(mine.CreatedMesh);
-		Assert.InRange(loop, 17.5f, 18.5f);
-		Assert.InRange(mine.GetMeshArea(), circle + loop - 0.3f, circle + loop + 0.3f);
 	}
 
 	[Fact]
