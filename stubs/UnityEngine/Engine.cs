@@ -224,7 +224,7 @@ namespace UnityEngine
 		internal static float s_FixedLeft;
 		public static float time { get { return (float)s_Time; } }
 		public static float deltaTime { get; internal set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float fixedDeltaTime { get; } = 0.02f;
 		public static float unscaledDeltaTime { get; private set; }
 		public static float unscaledTime { get { return (float)s_Unscaled; } }
 		public static float realtimeSinceStartup { get { return (float)s_Unscaled; } }
