@@ -1,4 +1,4 @@
-// Job 21: the callers' components, run by engine steps.
+// The callers' components, run by engine steps.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,7 +26,7 @@ public class ComponentTests : IDisposable
 	}
 
 	[Fact]
-	public void Job21_ShowFPS_DrawsRateRedAtTwentyOrLess()
+	public void ShowFPS_DrawsRateRedAtTwentyOrLess()
 	{
 		ShowFPS fps = new GameObject("fps").AddComponent<ShowFPS>();
 		Engine.Run(0.1f);
@@ -45,7 +45,7 @@ public class ComponentTests : IDisposable
 	}
 
 	[Fact]
-	public void Job21_ShowCurFps_WritesRateToText()
+	public void ShowCurFps_WritesRateToText()
 	{
 		GameObject go = new GameObject("fps");
 		ShowCurFps cur = go.AddComponent<ShowCurFps>();
@@ -80,7 +80,7 @@ public class ComponentTests : IDisposable
 	}
 
 	[Fact]
-	public void Job21_Gesture_PrintsSwipeDirection()
+	public void Gesture_PrintsSwipeDirection()
 	{
 		new GameObject("gesture").AddComponent<Gesture>();
 		Engine.Step();
@@ -94,7 +94,7 @@ public class ComponentTests : IDisposable
 	}
 
 	[Fact]
-	public void Job21_HeadBarMove_FacesTheCamera()
+	public void HeadBarMove_FacesTheCamera()
 	{
 		GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
 		cam.AddComponent<Camera>();
@@ -109,7 +109,7 @@ public class ComponentTests : IDisposable
 	}
 
 	[Fact]
-	public void Job21_JoystickMain_ShowsMoveAndEscapeQuits()
+	public void JoystickMain_ShowsMoveAndEscapeQuits()
 	{
 		TestWorld.InitUi();
 		bool loaded = UIPackage.GetByName("Joystick") != null;
@@ -144,7 +144,7 @@ public class ComponentTests : IDisposable
 	}
 
 	[Fact]
-	public void Job21_PlayData_SendsMileageWhileBegun()
+	public void PlayData_SendsMileageWhileBegun()
 	{
 		TestWorld.InitUi();
 		List<float> miles = new List<float>();
@@ -168,7 +168,7 @@ public class ComponentTests : IDisposable
 	}
 
 	[Fact]
-	public void Job21_EndGameZone_ColoursZoneAndLowersShadow()
+	public void EndGameZone_ColoursZoneAndLowersShadow()
 	{
 		GameObject zone = new GameObject("zone");
 		zone.AddComponent<MeshRenderer>();

@@ -1,10 +1,10 @@
-// Job 17: the hero and way tables, loaded through ConfigMgr from Resources/Config.
+// The hero and way tables, loaded through ConfigMgr from Resources/Config.
 using Xunit;
 
 public class ConfigTests
 {
 	[Fact]
-	public void Job17_Config_LoadsHeroAndWayTables()
+	public void Config_LoadsHeroAndWayTables()
 	{
 		ConfigMgr cfg = ConfigMgr.GetInstance();
 		Assert.Equal(new[] { 1, 2, 3, 4, 5 }, cfg.Hover_hero.configs.Keys);
@@ -31,7 +31,7 @@ public class ConfigTests
 	}
 
 	[Fact]
-	public void Job17_Config_RejectsShortRowsAndKeepsFractions()
+	public void Config_RejectsShortRowsAndKeepsFractions()
 	{
 		// Short rows are rejected; float columns keep fractions.
 		Assert.Null(new Hover_heroConfigTable().ConfigProcess(new[] { "1", "a", "2" }));

@@ -1,4 +1,4 @@
-// Job 19 and the event joins: a private GameListenerManager (the game's own code, the shared one left alone);
+// Listeners and the event joins: a private GameListenerManager (the game's own code, the shared one left alone);
 // each sender's id reaches the receiver's key on its channel.
 using System;
 using Xunit;
@@ -40,7 +40,7 @@ public class EventTests
 	}
 
 	[Fact]
-	public void Job19_Listeners_AddRemoveDispatchOncePerChannel()
+	public void Listeners_AddRemoveDispatchOncePerChannel()
 	{
 		GameListenerManager m = Fresh();
 		int game = 0, ui = 0;

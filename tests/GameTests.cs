@@ -1,4 +1,4 @@
-// The game's jobs 1 to 11 from the start: the host run as a process with a command script (seeded, so
+// The game from the start: the host run as a process with a command script (seeded, so
 // that the computer players do the same each time), read from what it prints.
 using System;
 using System.Globalization;
@@ -38,7 +38,7 @@ public class GameTests
 	static string Saved(string dataPath) { return File.ReadAllText(Path.Combine(dataPath, "LocalData.json")); }
 
 	[Fact]
-	public void Job01_StartUp_ShowsLoginPlaysMenuTrackAndFetchesAdsSwitch()
+	public void StartUp_ShowsLoginPlaysMenuTrackAndFetchesAdsSwitch()
 	{
 		string fresh = HostRun.Run("");
 		Assert.Contains("[ui://GameLoginPanel/Main]", fresh);
@@ -61,7 +61,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job02_MusicButton_TogglesMuteAndSavesSwitch()
+	public void MusicButton_TogglesMuteAndSavesSwitch()
 	{
 		string data = HostRun.NewDataPath();
 		string[] b = Blocks(HostRun.Run("click n19\nclick btn_start", data));
@@ -77,7 +77,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job03_NameField_SavesTheNameTyped()
+	public void NameField_SavesTheNameTyped()
 	{
 		string data = HostRun.NewDataPath();
 		string[] b = Blocks(HostRun.Run("type com_name/n11 Ann", data));
@@ -89,7 +89,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job04_StartButton_OpensMatchAndSpawnsPlayerFollowedByCamera()
+	public void StartButton_OpensMatchAndSpawnsPlayerFollowedByCamera()
 	{
 		string[] b = Blocks(HostRun.Run("type com_name/n11 Ann\nclick btn_start\nwait 0.4\nwait 0.2\nwait 1.5"));
 		Assert.Contains("btn_start button enabled=false", b[2]);
@@ -107,7 +107,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job05_ComputerPlayers_FillTheRoundRoamAndClaim()
+	public void ComputerPlayers_FillTheRoundRoamAndClaim()
 	{
 		string[] b = Blocks(HostRun.Run("click btn_start\nwait 0.2\nwait 6", seed: 2));
 		int[] first = Regex.Matches(b[2], @"player (\d+) ").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
@@ -120,7 +120,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job06_Steering_DragTurnsPlayerThatKeepsMovingInsidePlayground()
+	public void Steering_DragTurnsPlayerThatKeepsMovingInsidePlayground()
 	{
 		string[] b = Blocks(HostRun.Run("click btn_start\nwait 1.6\nwait 0.5\ndrag n31/n1 0 -15\nwait 0.5\ndrag n31/n1 0 -100\nwait 0.5\nwait 6"));
 		Func<int, Vector2> at = i => new Vector2(F(P(b[i], 1), 4), F(P(b[i], 1), 5));
@@ -133,7 +133,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job07_Claiming_GrowsZoneRanksBestRecordAndCutsOrEnclosesRivals()
+	public void Claiming_GrowsZoneRanksBestRecordAndCutsOrEnclosesRivals()
 	{
 		string[] b = Played.Value;
 		Assert.Equal("3.50", P(b[10], 1).Groups[2].Value);
@@ -155,7 +155,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job08_Kills_CrossingTrailsBurnsTheirOwner()
+	public void Kills_CrossingTrailsBurnsTheirOwner()
 	{
 		string[] b = Played.Value;
 		Assert.True(P(b[5], 6).Success);
@@ -168,7 +168,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job09_Death_EndsRoundWithGameOverWindowOrSpendsExtraLife()
+	public void Death_EndsRoundWithGameOverWindowOrSpendsExtraLife()
 	{
 		string[] b = Played.Value;
 		Assert.Contains("[ui://GameOverPanel/Main]", b[25]);
@@ -194,7 +194,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job10_Restart_BackToLoginWithBestRecordAndNewPlayer()
+	public void Restart_BackToLoginWithBestRecordAndNewPlayer()
 	{
 		string[] b = Played.Value;
 		Assert.Contains("[ui://GameLoginPanel/Main]", b[27]);
@@ -209,7 +209,7 @@ public class GameTests
 	// Contestants are held inside the circle, so no zone reaches 100 % in play. Here the arena is
 	// shrunk below one round zone before the first computer player spawns in it.
 	[Fact]
-	public void Job11_Victory_WholePlaygroundWinsAndStopsTwoSecondsLater()
+	public void Victory_WholePlaygroundWinsAndStopsTwoSecondsLater()
 	{
 		TestWorld.InitUi();
 		try

@@ -1,4 +1,4 @@
-// Job 18: levels with GameManager.EnableMaps on, in the Manager the host's scene clones.
+// Levels with GameManager.EnableMaps on, in the Manager the host's scene clones.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -14,7 +14,7 @@ public class LevelTests
 	static List<Player> Rivals() { return ZoneManager.instance.Players.Where(p => p.IsIA).ToList(); }
 
 	[Fact]
-	public void Job18_Levels_KeptSortedSetAndBestPerLevel()
+	public void Levels_KeptSortedSetAndBestPerLevel()
 	{
 		GameObject prefab = Arena.ManagerPrefab();
 		LevelData a = Level(2, 1.5f, 2), b = Level(0, 1f, 3), c = Level(1, 0.5f, 2);

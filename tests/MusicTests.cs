@@ -1,4 +1,4 @@
-// Job 15: the music manager, driven by the game-logic music events its callers send.
+// The music manager, driven by the game-logic music events its callers send.
 using System;
 using UnityEngine;
 using Xunit;
@@ -32,7 +32,7 @@ public class MusicTests : IDisposable
 	}
 
 	[Fact]
-	public void Job15_Music_PlaysTrackEffectsAndUiSoundsAtVolumes()
+	public void Music_PlaysTrackEffectsAndUiSoundsAtVolumes()
 	{
 		Send(GameEventID.PlayBGMusic, "Bgm", "ui_bgm_new", isLoop: true);
 		Assert.Equal("ui_bgm_new", bgm.clip.name);
@@ -70,7 +70,7 @@ public class MusicTests : IDisposable
 	}
 
 	[Fact]
-	public void Job15_Music_SameTrackKeptWithIsExitAndStoppedByType()
+	public void Music_SameTrackKeptWithIsExitAndStoppedByType()
 	{
 		Send(GameEventID.PlayBGMusic, "Bgm", "ui_bgm_new", isLoop: true);
 		Send(GameEventID.PlayBattleMusic2, "BattleMusic2", "kill2", isLoop: true);
@@ -96,7 +96,7 @@ public class MusicTests : IDisposable
 	}
 
 	[Fact]
-	public void Job15_Music_PersistentEffectRestartsSameClipOnlyOnceFinished()
+	public void Music_PersistentEffectRestartsSameClipOnlyOnceFinished()
 	{
 		Send(GameEventID.PlayBattleMusic2, "BattleMusic2", "kill2");
 		Engine.Run(0.1f);

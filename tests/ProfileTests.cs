@@ -1,4 +1,4 @@
-// Job 16: the saved profile, LocalData.json in persistentDataPath, through LocalDataManager.
+// The saved profile, LocalData.json in persistentDataPath, through LocalDataManager.
 using System.IO;
 using Xunit;
 
@@ -14,7 +14,7 @@ public class ProfileTests
 	}
 
 	[Fact]
-	public void Job16_Profile_RoundTripsLocalDataJson()
+	public void Profile_RoundTripsLocalDataJson()
 	{
 		TestWorld.Reset();
 		LocalData kept = LocalDataManager.instance.FN_GetData();

@@ -1,4 +1,4 @@
-// Job 20: the utilities through their public members.
+// The utilities through their public members.
 using System;
 using System.Globalization;
 using System.IO;
@@ -11,7 +11,7 @@ using Xunit;
 public class UtilityTests
 {
 	[Fact]
-	public void Job20_CommonUtilies_JoinsSplitsAndVectorText()
+	public void CommonUtilies_JoinsSplitsAndVectorText()
 	{
 		string a, b, c;
 		CommonUtilies.SplitStrWithColon(CommonUtilies.AddStrWithColon("x", "y;z"), out a, out b);
@@ -35,7 +35,7 @@ public class UtilityTests
 	}
 
 	[Fact]
-	public void Job20_CommonUtilies_TimestampsAndDates()
+	public void CommonUtilies_TimestampsAndDates()
 	{
 		CultureInfo culture = CultureInfo.CurrentCulture;
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
@@ -68,7 +68,7 @@ public class UtilityTests
 	}
 
 	[Fact]
-	public void Job20_CommonUtilies_NetworkDeviceCircleFilesAndScenes()
+	public void CommonUtilies_NetworkDeviceCircleFilesAndScenes()
 	{
 		TestWorld.Reset();
 		NetworkReachability net = Application.internetReachability;
@@ -93,7 +93,7 @@ public class UtilityTests
 	}
 
 	[Fact]
-	public void Job20_CommonDefine_SuuidAndProbability()
+	public void CommonDefine_SuuidAndProbability()
 	{
 		UnityEngine.Random.InitState(20);
 		string id = CommonDefine.FN_GetSuuid();
@@ -109,7 +109,7 @@ public class UtilityTests
 	}
 
 	[Fact]
-	public void Job20_ResourceManager_CachesByNameNotFailures()
+	public void ResourceManager_CachesByNameNotFailures()
 	{
 		TextAsset names = ResourceManager.LoadResource<TextAsset>("t3-cfg", "Config/names");
 		Assert.Same(names, ResourceManager.LoadResource<TextAsset>("t3-cfg", "Config/Hover_way"));
@@ -126,7 +126,7 @@ public class UtilityTests
 	}
 
 	[Fact]
-	public void Job20_ObjectPool_RoundRobinAndGrows()
+	public void ObjectPool_RoundRobinAndGrows()
 	{
 		TestWorld.Reset();
 		GameObject prefab = new GameObject("Seg");
@@ -153,7 +153,7 @@ public class UtilityTests
 	}
 
 	[Fact]
-	public void Job20_Singleton_OneInstanceUntilDeposed()
+	public void Singleton_OneInstanceUntilDeposed()
 	{
 		StringBuilder[] seen = new StringBuilder[8];
 		Parallel.For(0, seen.Length, i => seen[i] = Singleton<StringBuilder>.instance);
@@ -163,7 +163,7 @@ public class UtilityTests
 	}
 
 	[Fact]
-	public void Job20_CsvUtility_RowHelperAndConversions()
+	public void CsvUtility_RowHelperAndConversions()
 	{
 		RowHelper row = new RowHelper(new[] { "7", "a|b|c", "|x", "" });
 		Assert.Equal("7", row.Read());

@@ -1,4 +1,4 @@
-// Jobs 12-14: the shop from the start (its paid answer in process), the settings and begin windows
+// The shop from the start (its paid answer in process), the settings and begin windows
 // opened the callers' way through UIManager.
 using System;
 using System.Collections.Generic;
@@ -50,7 +50,7 @@ public class WindowTests
 
 	// From the start, as a player opens it: the login window's btn_skin.
 	[Fact]
-	public void Job12_Shop_OpensFromLoginBrowsesAndReturns()
+	public void Shop_OpensFromLoginBrowsesAndReturns()
 	{
 		string[] b = GameTests.Blocks(HostRun.Run("click btn_skin\nclick btn_left\nclick btn_right\nclick btn_right\nclick btn_buy\n" +
 			"click btn_return\nwait 0.4\nclick btn_start\nwait 1"));
@@ -88,7 +88,7 @@ public class WindowTests
 
 	// The paid answer, which only a test may set.
 	[Fact]
-	public void Job12_Shop_PaidAnswerOwnsThenOwnedHeroBecomesActive()
+	public void Shop_PaidAnswerOwnsThenOwnedHeroBecomesActive()
 	{
 		LocalData was = Keep();
 		try
@@ -121,7 +121,7 @@ public class WindowTests
 
 	// The share-end reply, while the game over window is open, returns it to its first page.
 	[Fact]
-	public void Job09_GameOver_ShareEndShowsFirstPage()
+	public void GameOver_ShareEndShowsFirstPage()
 	{
 		LocalData was = Keep();
 		try
@@ -138,7 +138,7 @@ public class WindowTests
 	}
 
 	[Fact]
-	public void Job13_Settings_TogglesMusicAndSavesOnClose()
+	public void Settings_TogglesMusicAndSavesOnClose()
 	{
 		LocalData was = Keep();
 		TextWriter stdout = Console.Out;
@@ -187,7 +187,7 @@ public class WindowTests
 	}
 
 	[Fact]
-	public void Job14_Begin_SavesProfileWhenDestroyed()
+	public void Begin_SavesProfileWhenDestroyed()
 	{
 		LocalData was = Keep();
 		try

@@ -1,4 +1,4 @@
-// Job 7's geometry through Zone, Triangulator and MeshUtils, on the host's own prefabs; job 20's MeshUtils.
+// Claiming's geometry through Zone, Triangulator and MeshUtils, on the host's own prefabs; MeshUtils alone.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -36,7 +36,7 @@ static class Arena
 public class ZoneTests
 {
 	[Fact]
-	public void Job7_TrailLoop_GrowsZoneAndRivalIsCut()
+	public void TrailLoop_GrowsZoneAndRivalIsCut()
 	{
 		GameObject prefab = Arena.ManagerPrefab();
 		prefab.GetComponent<GameManager>().IACount = 0;
@@ -79,7 +79,7 @@ public class ZoneTests
 	}
 
 	[Fact]
-	public void Job20_MeshUtils_InsideAreaAndReversedNormals()
+	public void MeshUtils_InsideAreaAndReversedNormals()
 	{
 		// An L of three unit squares, either winding: the notch is outside, z is ignored.
 		List<Vector2> l = new List<Vector2> { new Vector2(0, 0), new Vector2(2, 0), new Vector2(2, 1), new Vector2(1, 1), new Vector2(1, 2), new Vector2(0, 2) };
