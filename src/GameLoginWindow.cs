@@ -105,9 +105,9 @@ public class GameLoginWindow : UIWindowBase
 
     private void FN_btn_gameStartCallBcak()
     {
-        // Event 2 starts the game. Disabling the button blocks repeated starts until FN_Init
-        // re-enables it when the window is built again.
-        GameListenerManager.instance.DispatchEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, 2, null);
+        // EVENTTYPE_UILOGIC_OPEN_MAINWINDOW_REQ starts the game. Disabling the button blocks repeated
+        // starts until FN_Init re-enables it when the window is built again.
+        GameListenerManager.instance.DispatchEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, (int)EventType.EventType_UILOGIC.EVENTTYPE_UILOGIC_OPEN_MAINWINDOW_REQ, null);
         LocalDataManager.instance.LocalDataGet.CanResurgence = true;
         btn_gameStart.enabled = false;
 
@@ -137,7 +137,7 @@ public class GameLoginWindow : UIWindowBase
     {
         GameUIShareMessage msg = new GameUIShareMessage();
         msg.ShareType = 0;
-        GameListenerManager.instance.DispatchEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, 13, msg);
+        GameListenerManager.instance.DispatchEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, GameLogicListenerID.GAMELOGIC_SHARE, msg);
         PlayUIClickMusic();
     }
     

@@ -26,7 +26,7 @@ public class PlayData : MonoBehaviour
         {
             mileage++;
             msg.value = mileage;
-            GameListenerManager.instance.DispatchEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, 1, msg);
+            GameListenerManager.instance.DispatchEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, (int)UILogicEventType.UIEventType.Type_ShowMileage, msg);
             // The next step is only allowed once at least 0.1 s of game time has passed, so the
             // mileage goes up by about 10 per second whatever the physics step rate is.
             timer = Time.time + 0.1f;

@@ -16,19 +16,20 @@ public class SceneManager : MonoBehaviour
     }
     private void FN_Register()
     {
-        GameListenerManager.instance.AddEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, 2, FN_GameStart);
-        GameListenerManager.instance.AddEventListener(GameListenerManager.ListenerType.TYPE_GAMELOGIC, 11, FN_GameOver);
-        GameListenerManager.instance.AddEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, 5, FN_GameRest);
+        GameListenerManager.instance.AddEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, (int)EventType.EventType_UILOGIC.EVENTTYPE_UILOGIC_OPEN_MAINWINDOW_REQ, FN_GameStart);
+        GameListenerManager.instance.AddEventListener(GameListenerManager.ListenerType.TYPE_GAMELOGIC, GameLogicListenerID.GAMELOGIC_GAMEOVER, FN_GameOver);
+        GameListenerManager.instance.AddEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, (int)UILogicEventType.UIEventType.Type_GameRest, FN_GameRest);
     }
     private void FN_Cancel()
     {
-        GameListenerManager.instance.RemoveEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, 2, FN_GameStart);
-        GameListenerManager.instance.RemoveEventListener(GameListenerManager.ListenerType.TYPE_GAMELOGIC, 11, FN_GameOver);
-        GameListenerManager.instance.RemoveEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, 5, FN_GameRest);
+        GameListenerManager.instance.RemoveEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, (int)EventType.EventType_UILOGIC.EVENTTYPE_UILOGIC_OPEN_MAINWINDOW_REQ, FN_GameStart);
+        GameListenerManager.instance.RemoveEventListener(GameListenerManager.ListenerType.TYPE_GAMELOGIC, GameLogicListenerID.GAMELOGIC_GAMEOVER, FN_GameOver);
+        GameListenerManager.instance.RemoveEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, (int)UILogicEventType.UIEventType.Type_GameRest, FN_GameRest);
     }
     /// <summary>
-    /// Runs on UI event 2, which the login window's start button dispatches. An existing Manager is
-    /// reused; a new one is cloned from CurManger only when none exists.
+    /// Runs on EVENTTYPE_UILOGIC_OPEN_MAINWINDOW_REQ, which the login window's start button
+    /// dispatches. An existing Manager is reused; a new one is cloned from CurManger only when none
+    /// exists.
     /// </summary>
     private void FN_GameStart(GameEventMessage msg)
     {
