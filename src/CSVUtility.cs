@@ -25,10 +25,7 @@ public class RowHelper
         if (rows[idx].IndexOf('|') != 0)
         {
             string[] array = rows[idx].Split('|');
-            for (int i = 0; i < array.Length; i++)
-            {
-                count++;
-            }
+            count = array.Length;
         }
 
         return count;

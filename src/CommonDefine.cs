@@ -24,10 +24,7 @@ public class CommonDefine
         int a = UnityEngine.Random.Range(100, 1000);
         int b = DateTime.Now.Millisecond;
         char c = (Char)UnityEngine.Random.Range(33, 127);
-        {
-            string str = a + b.ToString() + c;
-            return str;
-        }
+        return a + b.ToString() + c;
     }
 
     public class TagNames

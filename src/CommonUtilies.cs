@@ -492,7 +492,7 @@ public class CommonUtilies
         intResult = (DateTime.Now - startTime).TotalSeconds;
         // Returns true when the current local seconds are at or past timestamp, and false while
         // timestamp is still in the future.
-        return ((int)intResult - timestamp < 0 ? 0 : 1) == 0 ? false : true;
+        return (int)intResult - timestamp >= 0;
     }
 
     /// <summary>

@@ -198,7 +198,6 @@ public class GameMainWindow : UIWindowBase
     /// <param name="msg"></param>
     private void FN_Damage(GameEventMessage msg)
     {
-        GameUIIntMessage msgRight = msg as GameUIIntMessage;
         UIManager.instance.DestroyWindow(WindowInfo.WindowType.Type_GameMainWindow);
         UIManager.instance.CreateWindow(WindowInfo.WindowType.Type_GameOverWindow);
         UIManager.instance.ShowWindow(WindowInfo.WindowType.Type_GameOverWindow);
@@ -235,9 +234,7 @@ public class GameMainWindow : UIWindowBase
             {
                 if (ranks[i].source <= ranks[j + 1].source)
                 {
-                    // The new instance is overwritten at once; only the reference swap matters.
-                    RankData rank = new RankData();
-                    rank = ranks[i];
+                    RankData rank = ranks[i];
                     ranks[i] = ranks[j + 1];
                     ranks[j + 1] = rank;
                 }

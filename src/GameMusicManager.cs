@@ -115,7 +115,7 @@ public class GameMusicManager : GameMusicMonoSingleTon<GameMusicManager>
             }
             m_bgmusic.clip = clip;
             m_bgmusic.Play();
-            m_bgmusic.loop = isLoop; ;      //循环
+            m_bgmusic.loop = isLoop;      //循环
         }
         else
         {
@@ -200,14 +200,14 @@ public class GameMusicManager : GameMusicMonoSingleTon<GameMusicManager>
                 if (m_effectmusic.isPlaying == false)                //如果音频没有播放则重新播放
                 {
                     m_effectmusic.Play();
-                    m_effectmusic.loop = isLoop; ;      //循环
+                    m_effectmusic.loop = isLoop;      //循环
                 }
             }
             else                //如果音频剪辑文件的名称不同,直接替换之前播放的剪辑文件
             {
                 m_effectmusic.clip = clip;
                 m_effectmusic.Play();
-                m_effectmusic.loop = isLoop; ;      //循环
+                m_effectmusic.loop = isLoop;      //循环
             }
         }
         else

@@ -191,7 +191,7 @@ public class GameShopWindow : UIWindowBase
         prefab.transform.localPosition = new Vector3(0f, -130f, 500f);
         prefab.transform.localScale = new Vector3(180f, 180f, 180f);
         prefab.transform.localEulerAngles = new Vector3(0f, 180f, 0f);
-        img_Graph.asGraph.SetNativeObject(new GoWrapper(GameObject.Instantiate(prefab))); ;
+        img_Graph.SetNativeObject(new GoWrapper(GameObject.Instantiate(prefab)));
     }
     /// <summary>
     /// Controller index 1 shows the activated state with label n5. Index 0 shows label n4 with

@@ -37,7 +37,6 @@ public class GameStart : MonoBehaviour {
 		// Music events are registered after a half-second delay.
 		yield return new WaitForSeconds (0.5f);
 		GameMusicManager.Instance._registerEvent ();
-		GameObject musicGO = GameObject.Find ("GameMusicManager");
 		// Volume or mute is applied before the menu track is requested.
 		if (Singleton<LocalDataManager>.instance.LocalDataGet.CurMusicSwitch) {
 			GameMusicManager.Instance.FN_InitSoundVolume ();

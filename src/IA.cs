@@ -166,7 +166,6 @@ public class IA : MonoBehaviour
 	public void ChooseDestinations()
 	{
 		_waypoints.Clear();
-		List<Vector2> points = _zone.GetPoints();
 
 		Vector2 localZonePoint1 = ChooseRandomZoneDest();
 		Vector2 localZonePoint2 = ChooseRandomZoneDest();

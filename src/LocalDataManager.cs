@@ -141,8 +141,7 @@ public class LocalDataManager : Singleton<LocalDataManager>
         {
             for (int i = 0; i < json["ShopCarIdList"].ValueAsArray().Count; i++)
             {
-                int j = json["ShopCarIdList"].ValueAsArray()[i][i.ToString()].ValueAsInt();
-                _LocalData.ShopIdList.Add(j);
+                _LocalData.ShopIdList.Add(json["ShopCarIdList"].ValueAsArray()[i][i.ToString()].ValueAsInt());
             }
         }
        return _LocalData;

@@ -6,7 +6,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using System.Collections.Generic; //Required for Lists
 using Pathfinding.Ionic.Zip;
 using LitJson;
 
@@ -60,7 +59,7 @@ public class ObjectPool : MonoBehaviour{
 
 		for (int i = 0; i < reallocationSize; i++)
 		{
-			GameObject go = (GameObject)Instantiate(m_prefab);
+			GameObject go = Instantiate(m_prefab);
 			go.transform.SetParent(transform, false);
 			go.SetActive(false);
 			oldArray.Add(go);

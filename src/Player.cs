@@ -213,7 +213,7 @@ public class Player : MonoBehaviour
 		GameUIVector2Message msg1 = (GameUIVector2Message)msg;
 		// Only the direction of this value is used. Update normalizes it, so dividing by 50 only
 		// changes how small an input gets treated as no input.
-		vector2 = (Vector3)msg1.value/50;
+		vector2 = msg1.value/50;
 	}
 
     void OnDestroy()
@@ -386,7 +386,6 @@ public class Player : MonoBehaviour
 
         if (!IsIA)
         {
-            vector = Vector3.zero;
             vector = vector2.normalized;
 
             // normalized returns either a unit vector or zero. Zero means no steering input, so
@@ -445,10 +444,7 @@ public class Player : MonoBehaviour
 
         // Keeps the contestant inside a circle of Playground.Instance.Radius around the world
         // origin. ClampMagnitude also counts z.
-        Vector3 ccc = Vector3.zero;
-        Vector3 vvv = transform.position - ccc;
-        vvv = Vector3.ClampMagnitude(vvv, Playground.Instance.Radius);
-        transform.position = ccc + vvv;
+        transform.position = Vector3.ClampMagnitude(transform.position, Playground.Instance.Radius);
 
         if (!_inZone)
         {
@@ -563,7 +559,6 @@ public class Player : MonoBehaviour
         {
             if (GameManager.instance.Vibrations)
                 VibrationUtils.Vibrate(VibrationUtils.VibrationType.Medium);
-            float dif = Time.time - _exitZoneTime;
             _serialKillCount = 0;
         }
 
@@ -731,7 +726,6 @@ public class Player : MonoBehaviour
         {
 			if (zoneList [i] != null && !zoneList[i].IsDestroyed) {
 				zoneList [i].CutZone (_zone);
-                Player inZonePlayer = ZoneManager.instance.GetPlayerByID(zoneList[i].OwnerID);
             }
         }
 

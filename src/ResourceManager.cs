@@ -27,7 +27,7 @@ public class ResourceManager
         // A failed load gives null, which is not cached, so every call for a missing asset loads
         // and logs again.
         AddResource(name, obj);
-        return (T)obj;
+        return obj;
     }
 
     public static Object LoadResource(string name, string ResPath, System.Type ResType)
@@ -43,7 +43,7 @@ public class ResourceManager
         }
 
         AddResource(name, obj);
-        return (Object)obj;
+        return obj;
     }
 
    /// <summary>

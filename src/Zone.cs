@@ -212,7 +212,7 @@ public class Zone : MonoBehaviour
 	public void GenerateZoneMesh(Vector2[] vertices)
 	{
 		// The long outline is empty, so the given points are the only real candidate.
-		GenerateZoneMesh(vertices, new Vector2[]{}.ToList().ToArray());
+		GenerateZoneMesh(vertices, new Vector2[]{});
 	}
 
 	/// <summary>
@@ -277,7 +277,6 @@ public class Zone : MonoBehaviour
 			if (pointlist.Count <= 0) {
 				return 1;
 			}
-			zonePoints = new List<Vector2> ();
 			zonePoints = pointlist;
 			_mesh.mesh = msh;
 			ShadowMesh.mesh = msh;
@@ -290,7 +289,6 @@ public class Zone : MonoBehaviour
 			if ( pointlist.Count <= 0) {
 				return 2;
 			}
-			zonePoints = new List<Vector2> ();
 			zonePoints = pointlistlong;
 			_mesh.mesh = mshL;
 			ShadowMesh.mesh = mshL;
@@ -316,7 +314,6 @@ public class Zone : MonoBehaviour
 
 			_normal = _mesh.mesh.normals [0];
 			_reversed = true;
-			_normal = _mesh.mesh.normals [0];
 		} else {
 			_reversed = false;
 		}
@@ -862,8 +859,8 @@ public class Zone : MonoBehaviour
 					if (zonePointsInsidePointsZone [j].Count == 0) {
 						continue;
 					}
-					float disttest = Vector3.Distance ((Vector3)zoneTriangleCutedOne [i] [0], (Vector3)zonePointsInsidePointsZone [j] [0]);
-					float dist2test = Vector3.Distance ((Vector3)zoneTriangleCutedOne [i] [zoneTriangleCutedOne [i].Count - 1], (Vector3)zonePointsInsidePointsZone [j] [0]);
+					float disttest = Vector3.Distance (zoneTriangleCutedOne [i] [0], zonePointsInsidePointsZone [j] [0]);
+					float dist2test = Vector3.Distance (zoneTriangleCutedOne [i] [zoneTriangleCutedOne [i].Count - 1], zonePointsInsidePointsZone [j] [0]);
 
 					if (disttest < dist) {
 						dist = disttest;
@@ -878,8 +875,8 @@ public class Zone : MonoBehaviour
 						data2 = new List<Vector2> (zonePointsInsidePointsZone [j]);
 					}
 
-					disttest = Vector3.Distance ((Vector3)zoneTriangleCutedOne [i] [0], (Vector3)zonePointsInsidePointsZone [j] [zonePointsInsidePointsZone [j].Count - 1]);
-					dist2test = Vector3.Distance ((Vector3)zoneTriangleCutedOne [i] [zoneTriangleCutedOne [i].Count - 1], (Vector3)zonePointsInsidePointsZone [j] [zonePointsInsidePointsZone [j].Count - 1]);
+					disttest = Vector3.Distance (zoneTriangleCutedOne [i] [0], zonePointsInsidePointsZone [j] [zonePointsInsidePointsZone [j].Count - 1]);
+					dist2test = Vector3.Distance (zoneTriangleCutedOne [i] [zoneTriangleCutedOne [i].Count - 1], zonePointsInsidePointsZone [j] [zonePointsInsidePointsZone [j].Count - 1]);
 					if (disttest < dist) {
 						indexZonePoints1 = j;
 						dist = disttest;
@@ -1004,7 +1001,7 @@ public class Zone : MonoBehaviour
 		{
 			List<Vector2> keepedList = new List<Vector2> ();
 			for(int i = 0; i < lists.Count; i++){
-				if (ManualPointsContain (lists [i], (Vector2)computedPlayerExit) || MeshUtils.IsPointInside (computedPlayerExit, lists [i])) {
+				if (ManualPointsContain (lists [i], computedPlayerExit) || MeshUtils.IsPointInside (computedPlayerExit, lists [i])) {
 					keepedList = lists [i];
 					break;
 				}
@@ -1018,7 +1015,7 @@ public class Zone : MonoBehaviour
 
 		for (int j = 0; j < lists.Count; j++) {
 			for (int i = 0; i < lists [j].Count; i++) {
-				float dist = Vector2.Distance (lists [j] [i], (Vector2)computedPlayerExit);
+				float dist = Vector2.Distance (lists [j] [i], computedPlayerExit);
 				if (dist < minDist) {
 					index = j;
 					minDist = dist;
