@@ -329,7 +329,7 @@ public class CommonUtilies
     /// IOS将UUID保存在keychain中，只要没有重置系统或者删除APP，UUID都不会变
     /// </summary>
     /// <returns></returns>
-    public static string GetDevivesUUID()
+    public static string GetDeviceUUID()
     {
         string strUUID = SystemInfo.deviceUniqueIdentifier;
         int iLength = strUUID.Length;
@@ -390,10 +390,10 @@ public class CommonUtilies
         }
     }
 
-    public static string NormalizeTimpstamp0(long timpStamp)
+    public static string NormalizeTimestamp0(long timeStamp)
     {
         // 10,000,000 ticks make up one second, so the input is read as whole seconds.
-        long time = timpStamp * 10000000;
+        long time = timeStamp * 10000000;
         System.TimeSpan toNow = new System.TimeSpan(time);
         System.DateTime dt = dtStart.Add(toNow);
         string iTime = dt.ToString("yyyy-MM-dd");

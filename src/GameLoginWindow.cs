@@ -11,7 +11,7 @@ public class GameLoginWindow : UIWindowBase
     private GTextField tfd_showMaxSource;       //显示最大评分
     private Transition transition;                //动效
     /// <summary>
-    /// Records whether transition last played forward, so FN_btn_setCallBcak alternates between
+    /// Records whether transition last played forward, so FN_btn_setCallBack alternates between
     /// Play and PlayReverse.
     /// </summary>
     private bool set = false;
@@ -50,8 +50,8 @@ public class GameLoginWindow : UIWindowBase
         btn_Music.selected = !LocalDataManager.instance.LocalDataGet.CurMusicSwitch;
         
         btn_Music.onClick.Add(FN_MusicHandle);
-        btn_gameStart.onClick.Add(FN_btn_gameStartCallBcak);
-        GetWindowChild("btn_skin").onClick.Add(FN_btn_skinCallBcak);
+        btn_gameStart.onClick.Add(FN_btn_gameStartCallBack);
+        GetWindowChild("btn_skin").onClick.Add(FN_btn_skinCallBack);
         btn_gameStart.enabled = true;
         // The default Suuid value shows a prompt placeholder instead of a stored name.
         if (LocalDataManager.instance.LocalDataGet.Suuid == "游客")
@@ -103,7 +103,7 @@ public class GameLoginWindow : UIWindowBase
         LocalDataManager.instance.FN_AgainSaveData();
     }
 
-    private void FN_btn_gameStartCallBcak()
+    private void FN_btn_gameStartCallBack()
     {
         // EVENTTYPE_UILOGIC_OPEN_MAINWINDOW_REQ starts the game. Disabling the button blocks repeated
         // starts until FN_Init re-enables it when the window is built again.
@@ -114,7 +114,7 @@ public class GameLoginWindow : UIWindowBase
         PlayUIClickMusic();
     }
     
-    private void FN_btn_skinCallBcak()
+    private void FN_btn_skinCallBack()
     {
         UIManager.instance.DestroyWindow(WindowInfo.WindowType.Type_GameLoginWindow);
         UIManager.instance.CreateWindow(WindowInfo.WindowType.Type_GameShopWindow);
@@ -122,12 +122,12 @@ public class GameLoginWindow : UIWindowBase
         PlayUIOPenMusic();
     }
 
-    private void FN_btn_rankingCallBcak()
+    private void FN_btn_rankingCallBack()
     {
         PlayUIOPenMusic();
     }
 
-    private void FN_btn_discussCallBcak()
+    private void FN_btn_discussCallBack()
     {
         Application.OpenURL("https://play.google.com/store/apps/details?id=com.ELVEVIA.endlesshighway");
         PlayUIOPenMusic();
@@ -147,7 +147,7 @@ public class GameLoginWindow : UIWindowBase
         PlayUIOPenMusic();
     }
     
-    private void FN_btn_setCallBcak()
+    private void FN_btn_setCallBack()
     {
         if (set)
         {

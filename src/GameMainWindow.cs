@@ -23,7 +23,7 @@ public class GameMainWindow : UIWindowBase
     private Controller controller;                //控制器     
     private GImage timer;                         //计时器
     private bool isPlay;
-    private Dictionary<int, RankData> data = new Dictionary<int, RankData>();   //所有peo1e的数据
+    private Dictionary<int, RankData> data = new Dictionary<int, RankData>();   //所有people的数据
     private GameMusicEventMessage MusicMsg = new GameMusicEventMessage();        //播放音效的消息
     private List<RankData> ranks = new List<RankData>();                         //里程数排序              0位第一
     public GameMainWindow() : base(WindowInfo.GameMainWindowInfo) { }
@@ -99,7 +99,7 @@ public class GameMainWindow : UIWindowBase
         GameListenerManager.instance.AddEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, GameLogicListenerID.UILOGIC_GAME_OVER, FN_GameOver);
         GameListenerManager.instance.AddEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, GameLogicListenerID.UILOGIC_DAMAGE, FN_Damage);
         GameListenerManager.instance.AddEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, GameLogicListenerID.UILOGIC_ADD_RANKDATA, FN_AddRankData);
-        GameListenerManager.instance.AddEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, GameLogicListenerID.UILOGIC_GAMECONTINUESELECT, FN_GameFoOnHandle);
+        GameListenerManager.instance.AddEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, GameLogicListenerID.UILOGIC_GAMECONTINUESELECT, FN_GameGoOnHandle);
     }
 
     private void FN_Cancel()
@@ -108,7 +108,7 @@ public class GameMainWindow : UIWindowBase
         GameListenerManager.instance.RemoveEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, GameLogicListenerID.UILOGIC_GAME_OVER, FN_GameOver);
         GameListenerManager.instance.RemoveEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, GameLogicListenerID.UILOGIC_DAMAGE, FN_Damage);
         GameListenerManager.instance.RemoveEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, GameLogicListenerID.UILOGIC_ADD_RANKDATA, FN_AddRankData);
-        GameListenerManager.instance.RemoveEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, GameLogicListenerID.UILOGIC_GAMECONTINUESELECT, FN_GameFoOnHandle);
+        GameListenerManager.instance.RemoveEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, GameLogicListenerID.UILOGIC_GAMECONTINUESELECT, FN_GameGoOnHandle);
     }
     /// <summary>
     /// 计时器倒计时回调
@@ -290,7 +290,7 @@ public class GameMainWindow : UIWindowBase
     {
         
     }
-    private void FN_GameFoOnHandle(GameEventMessage msg)
+    private void FN_GameGoOnHandle(GameEventMessage msg)
     {
         GameUIBoolMessage msgRight = msg as GameUIBoolMessage;
         // true resumes the match: it dispatches the continue event, returns the controller to page

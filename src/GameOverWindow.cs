@@ -34,7 +34,7 @@ public class GameOverWindow : UIWindowBase
     protected override void OnDestroy()
     {
         base.OnDestroy();
-        FN_Cancle();
+        FN_Cancel();
     }
     /// <summary>
     /// Called from OnInit, so base.OnInit runs here, before the children are looked up.
@@ -56,7 +56,7 @@ public class GameOverWindow : UIWindowBase
     {
         GameListenerManager.instance.AddEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, GameLogicListenerID.UILOGIC_SHARE_SUCCEED, FN_ShareEnd);
     }
-    private void FN_Cancle()
+    private void FN_Cancel()
     {
         GameListenerManager.instance.RemoveEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, GameLogicListenerID.UILOGIC_SHARE_SUCCEED, FN_ShareEnd);
     }

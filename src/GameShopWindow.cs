@@ -57,7 +57,7 @@ public class GameShopWindow : UIWindowBase
     protected override void OnDestroy()
     {
         base.OnDestroy();
-        FN_Cancle();
+        FN_Cancel();
     }
     void FN_ShowGold()
     {
@@ -119,7 +119,7 @@ public class GameShopWindow : UIWindowBase
         GameListenerManager.instance.AddEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, (int)EventType.EventType_UILOGIC.EVENTTYPE_UILOGIC_RESET_GOLD,FN_UpdateGold);
         GameListenerManager.instance.AddEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, (int)EventType.EventType_UILOGIC.EVENTTYPE_UILOGIC_SHOP_BUY_RES, FN_BuyCallBack);
     }
-    void FN_Cancle()
+    void FN_Cancel()
     {
         GameListenerManager.instance.RemoveEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, (int)EventType.EventType_UILOGIC.EVENTTYPE_UILOGIC_RESET_GOLD, FN_UpdateGold);
         GameListenerManager.instance.RemoveEventListener(GameListenerManager.ListenerType.TYPE_UILOGIC, (int)EventType.EventType_UILOGIC.EVENTTYPE_UILOGIC_SHOP_BUY_RES, FN_BuyCallBack);
@@ -265,7 +265,7 @@ public class GameShopWindow : UIWindowBase
     }
     private void FN_btn_buyCallBack()
     {
-        FN_BayCar();
+        FN_BuyCar();
         PlayUIClickMusic();
     }
     /// <summary>
@@ -292,7 +292,7 @@ public class GameShopWindow : UIWindowBase
     /// Does nothing if the id is already active. An owned id is only switched locally and not
     /// saved. An unowned id sends a buy request, and the reply arrives in FN_BuyCallBack.
     /// </summary>
-    void FN_BayCar()
+    void FN_BuyCar()
     {
         if (CurId == LocalDataManager.instance.LocalDataGet.CurId)
         {

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class LocalDataManager : Singleton<LocalDataManager>
 {
-    public int ContinoeAdsBtnTime;
+    public int ContinueAdsBtnTime;
     private LocalData localDataGet;
     public LocalData LocalDataGet
     {

@@ -60,7 +60,7 @@ public class Player : MonoBehaviour
     private Color thisColor;
 
     GameObject ZoneCopy;
-    GameObject ShadowCpoy;
+    GameObject ShadowCopy;
 
     public LineRenderer LineRendererForBurning;
     bool _isDead;
@@ -203,7 +203,7 @@ public class Player : MonoBehaviour
 		GameListenerManager.instance.AddEventListener (GameListenerManager.ListenerType.TYPE_GAMELOGIC, GameBridgeEvent.BRIDGEEVENT_ALTER_VECTOR, FN_GetVector);
 	}
 
-	void FN_Cancle()
+	void FN_Cancel()
 	{
 		GameListenerManager.instance.RemoveEventListener (GameListenerManager.ListenerType.TYPE_GAMELOGIC, GameBridgeEvent.BRIDGEEVENT_ALTER_VECTOR, FN_GetVector);
 	}
@@ -218,7 +218,7 @@ public class Player : MonoBehaviour
 
     void OnDestroy()
     {
-		FN_Cancle ();
+		FN_Cancel ();
 		if (ZoneManager.instance != null)
         {
             // The second argument is true unless this contestant reached 100 %.

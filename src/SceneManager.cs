@@ -45,14 +45,14 @@ public class SceneManager : MonoBehaviour
             Time.timeScale = 1;
         }
 
-        StartCoroutine(FN_wati());
+        StartCoroutine(FN_Wait());
     }
 
     /// <summary>
     /// Waits half a second before it swaps the login window for the main window and spawns the
     /// player's car.
     /// </summary>
-    private IEnumerator FN_wati()
+    private IEnumerator FN_Wait()
     {
         yield return new WaitForSeconds(0.5f);
         UIManager.instance.DestroyWindow(WindowInfo.WindowType.Type_GameLoginWindow);

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ShowFPS : MonoBehaviour
 {
-	private double lastInterver;
+	private double lastInterval;
 	public float updateInterval = 0.5f;
 	private int frames = 0;
 	private float fps = 0;
@@ -18,7 +18,7 @@ public class ShowFPS : MonoBehaviour
 	void Start()
 	{
 		Show = true;
-		lastInterver = Time.realtimeSinceStartup;
+		lastInterval = Time.realtimeSinceStartup;
 		frames = 0;
 		// Set once in Start: top of the screen, horizontally centred.
 		pos = new Rect(Screen.width / 2, 0, 20, 20);
@@ -31,12 +31,12 @@ public class ShowFPS : MonoBehaviour
 		frames++;
 		float timeNow = Time.realtimeSinceStartup;
 		
-		if (timeNow > lastInterver + updateInterval)
+		if (timeNow > lastInterval + updateInterval)
 		{
 			// Example: 15 frames over 0.52 s gives 28.85.
-			fps = (float)(frames / (timeNow - lastInterver));
+			fps = (float)(frames / (timeNow - lastInterval));
 			frames = 0;
-			lastInterver = timeNow;
+			lastInterval = timeNow;
 		}
 	}
 

@@ -43,7 +43,7 @@ public class UtilityTests
 		{
 			Assert.InRange(CommonUtilies.GetTimeStamp() - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -2, 2);
 			Assert.InRange(CommonUtilies.GetTimeStamp(false) - DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), -2000, 2000);
-			Assert.Equal("1971-01-01", CommonUtilies.NormalizeTimpstamp0(365 * 86400 + 43200));
+			Assert.Equal("1971-01-01", CommonUtilies.NormalizeTimestamp0(365 * 86400 + 43200));
 			Assert.Equal(1000, CommonUtilies.FN_GetConvertDateTimeInt(CommonUtilies.ConvertIntDateTime(1000)));
 			int now = CommonUtilies.FN_GetConvertDateTimeInt(DateTime.Now);
 			Assert.True(CommonUtilies.FN_GetConvertDateTimedifferent(now - 60));
@@ -74,7 +74,7 @@ public class UtilityTests
 		NetworkReachability net = Application.internetReachability;
 		Assert.Equal(net != NetworkReachability.NotReachable, CommonUtilies.IsReachableLocalNetwork());
 		Assert.Equal(net == NetworkReachability.ReachableViaLocalAreaNetwork, CommonUtilies.IsWIFINet());
-		string uuid = CommonUtilies.GetDevivesUUID();
+		string uuid = CommonUtilies.GetDeviceUUID();
 		Assert.True(uuid.Length > 0 && uuid.Length <= 50 && SystemInfo.deviceUniqueIdentifier.EndsWith(uuid));
 
 		Assert.True(CommonUtilies.IsAtCircle(new Vector2(4, 6), new Vector2(1, 2), 5));
