@@ -354,8 +354,8 @@ public class CommonUtilies
     /// <returns></returns>
     public static string GetOperationSystem()
     {
-        string strUUID = SystemInfo.operatingSystem;
-        return strUUID;
+        string strOS = SystemInfo.operatingSystem;
+        return strOS;
     }
 
     /// <summary>

@@ -158,21 +158,21 @@ public class GameMusicManager : GameMusicMonoSingleTon<GameMusicManager>
     public static AudioSource PlayClipAtPoint(float maxdistance, AudioClip clip, Vector3 position, float volume = 1)
     {
         // Full 3D, linear falloff: the sound fades to silence at maxdistance.
-        GameObject go_ = new GameObject("One shot audio");   //创建一个节点,挂载音频源
-        go_.transform.position = position;                 //把该节点放到指定的坐标上
-        AudioSource go_1 = (AudioSource)go_.AddComponent(typeof(AudioSource));
-        go_1.clip = clip;
-        go_1.spatialBlend = 1f;           //3D
-        go_1.volume = volume;
-        go_1.Play();
-        go_1.spread = 1;                    //幻想方向
-        go_1.maxDistance = maxdistance;       //从音源算起衰减最大距离
-        go_1.rolloffMode = AudioRolloffMode.Linear;    //方式
+        GameObject go = new GameObject("One shot audio");   //创建一个节点,挂载音频源
+        go.transform.position = position;                 //把该节点放到指定的坐标上
+        AudioSource source = (AudioSource)go.AddComponent(typeof(AudioSource));
+        source.clip = clip;
+        source.spatialBlend = 1f;           //3D
+        source.volume = volume;
+        source.Play();
+        source.spread = 1;                    //幻想方向
+        source.maxDistance = maxdistance;       //从音源算起衰减最大距离
+        source.rolloffMode = AudioRolloffMode.Linear;    //方式
         // The lifetime is clip length times timeScale, floored at 0.01. For example, a 2 s clip at
         // timeScale 0.5 gets a delay of 1, and at timeScale 0 the delay is 0.02 instead of 0.
-        UnityEngine.Object.Destroy(go_, clip.length * (Time.timeScale >= 0.01f ? Time.timeScale : 0.01f));
+        UnityEngine.Object.Destroy(go, clip.length * (Time.timeScale >= 0.01f ? Time.timeScale : 0.01f));
 
-        return go_1;
+        return source;
     }
 
     /// <summary>

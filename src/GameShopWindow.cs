@@ -135,7 +135,7 @@ public class GameShopWindow : UIWindowBase
         {
             return;
         } 
-        GameLogicIntEventMessage gameStopMsg = (GameLogicIntEventMessage)msg;
+        GameLogicIntEventMessage goldMsg = (GameLogicIntEventMessage)msg;
         GTextField tfd = GetWindowChild("com_showGold").asCom.GetChild("n21").asTextField;
        
         tfd.text = LocalDataManager.instance.LocalDataGet.Coins.ToString();
@@ -146,8 +146,8 @@ public class GameShopWindow : UIWindowBase
     /// </summary>
     public void FN_BuyCallBack(GameEventMessage msg)
     {
-        GameUIBoolMessage gameStopMsg = (GameUIBoolMessage)msg;
-        if (gameStopMsg.value)
+        GameUIBoolMessage buyMsg = (GameUIBoolMessage)msg;
+        if (buyMsg.value)
         {
             LocalDataManager.instance.LocalDataGet.ownedList.Add(CurId);
             LocalDataManager.instance.LocalDataGet.CurId = CurId;

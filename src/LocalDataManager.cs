@@ -35,8 +35,8 @@ public class LocalDataManager : Singleton<LocalDataManager>
         {
             return null;
         }
-        string path = CommonUtilies.LoadJsonFromFile("/LocalData.json");
-        return LocalDataSet = JsonMapper.ToObject(path);
+        string json = CommonUtilies.LoadJsonFromFile("/LocalData.json");
+        return LocalDataSet = JsonMapper.ToObject(json);
     }
 
     void FN_Init()
